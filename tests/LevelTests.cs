@@ -1,0 +1,15 @@
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : Play
+{
+	[Fact]
+	public void ShootingEveryBirdOfLevel1CompletesIt()
+	{
+		Start("Level1", "GuiManager.OnBegin", "wait 1", "GuiManager.Shoot", "wait 1", "GuiManager.Shoot", "wait 1", "GuiManager.Shoot", "wait 4");
+		Assert.Equal(6, GuiManager.instance.currentPanel);
+		Assert.Equal(500, PlayerPrefs.GetInt("totalcurrency"));
+		Assert.Equal(1, PlayerPrefs.GetInt("unlockedlevel"));
+		Assert.Equal(0f, Time.timeScale);
+	}
+}

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Velnotia.CrossPromo;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts a scene of the example with fresh prefs and data folder, and types commands as a user does.
+/// </summary>
+public abstract class Play
+{
+	protected readonly string folder = Directory.CreateTempSubdirectory().FullName;
+
+	protected Play()
+	{
+		PlayerPrefs.DeleteAll();
+		Application.persistentDataPath = folder;
+		CrossPromoController.AdShown = CrossPromoControllerNew.AdShown = false;
+		Scenes.Register();
+	}
+
+	// Runs the lines and returns what the game printed meanwhile.
+	protected static string Do(params string[] lines)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			foreach (string line in lines) Host.Execute(line);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	protected static string Start(string scene, params string[] lines)
+	{
+		TextWriter console = Console.Out;
+		Console.SetOut(TextWriter.Null);
+		Engine.Start(scene);
+		Console.SetOut(console);
+		return Do(lines);
+	}
+
+	protected static T Get<T>() where T : Component
+	{
+		foreach (GameObject o in Engine.objects)
+			if (o.GetComponent<T>()) return o.GetComponent<T>();
+		return null;
+	}
+}
