@@ -206,7 +206,7 @@ namespace UnityEngine
 			Time.deltaTime = Time.timeScale / 30f;
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
-			foreach (Component c in Live()) if (!c.started) { c.started = true; Send(c, "Start"); }
+			StartAll();
 			foreach (Component c in Live()) if (c.started && Alive(c)) Send(c, "Update");
 			foreach (Coroutine co in coroutines.ToArray()) co.Step();
 			foreach (var t in timers.Where(t => t.due <= Time.time).ToList())
@@ -247,6 +247,13 @@ namespace UnityEngine
 			loading = false;
 			pendingOperation.progress = 1f;
 			Wake();
+			StartAll();
+		}
+
+		// Start comes before a behaviour's first Update, and before the input of the frame after a load.
+		static void StartAll()
+		{
+			foreach (Component c in Live()) if (!c.started) { c.started = true; Send(c, "Start"); }
 		}
 
 		// Awake, in creation order, for every behaviour that is active in the hierarchy and has not had it.
