@@ -188,6 +188,14 @@ public class GuiManager : MonoBehaviour
 		int index = gunHanddle.GunIndex + Value;
 
 		gunHanddle.SwitchGun (index);
+
+		// Gun 0 is owned from the start, any other once bought; only an owned gun is saved for the levels.
+		gunPriceOnSelection.text = "" + GunSelection.instance.gunPrices [gunHanddle.GunIndex];
+		bool owned = gunHanddle.GunIndex == 0 || PlayerPrefs.GetInt ("locklevelgun" + gunHanddle.GunIndex) == 1;
+		buyButton.gameObject.SetActive (!owned);
+		if (owned) {
+			PlayerPrefs.SetInt ("gunIndex", gunHanddle.GunIndex);
+		}
 	}
 
     public void BuyGun()
@@ -202,6 +210,7 @@ public class GuiManager : MonoBehaviour
 			// The unlock key is "locklevelgun" followed by the gun index, e.g. "locklevelgun2" for
 			// the third gun.
 			PlayerPrefs.SetInt("locklevelgun"+gunHanddle.GunIndex,1);
+			PlayerPrefs.SetInt("gunIndex", gunHanddle.GunIndex);
 			buyButton.gameObject.SetActive (false);
 		}
     }
