@@ -18,6 +18,7 @@ public abstract class Play
 		PlayerPrefs.DeleteAll();
 		Application.persistentDataPath = folder;
 		CrossPromoController.AdShown = CrossPromoControllerNew.AdShown = false;
+		foreach (string name in new[] { "PROMO_URL", "INSTALLED_PACKAGES", "PROMO_DELETE_FILE" }) Environment.SetEnvironmentVariable(name, null);
 		Scenes.Register();
 	}
 

@@ -280,6 +280,7 @@ namespace Velnotia.CrossPromo
 
         public void OnCloseButtonClick()
         {
+            PromoWindow.SetActive(false);
         }
         #endregion
     }
