@@ -152,6 +152,7 @@ public class DeerAnimator : MonoBehaviour {
 			// The kill is counted before isDead is set, so it is counted once even if Death is
 			// called again.
 			LevelManager.instance.animalKilled++;	
+			GuiManager.instance.monstersKilled++;
 			isDead = true;
 			
 			if(deerState==deerAnimationState.flyNormal)

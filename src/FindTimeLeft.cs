@@ -30,8 +30,8 @@ public class FindTimeLeft : MonoBehaviour {
 	/// </summary>
 	public int getTimer ()
 	{
-		// Decrements the field, so every call moves the deadline an hour earlier.
-		time = time - 1;
+		// A local, so that repeated calls at the same clock give the same seconds.
+		int time = this.time - 1;
 		dateHour = System.DateTime.Now.Hour;
 		dateMinute = System.DateTime.Now.Minute;
 		int hourLeft,minLeft=0;

@@ -165,9 +165,8 @@ public class LevelManager : MonoBehaviour {
 	{
 		GuiManager.instance.descriptionText.text =  string.Empty + levelDescription;
 		GuiManager.instance.totalkillsRequired.text =  string.Empty + animalKilled + " / " + killsRequired;
-		// Head shots are written to the body shot label and body shots to the head shot label.
-		GuiManager.instance.totalbodyShotsRequired.text = string.Empty + headShots;
-		GuiManager.instance.totalheadShotsRequired.text =  string.Empty + bodyShots;
+		GuiManager.instance.totalbodyShotsRequired.text = string.Empty + bodyShots;
+		GuiManager.instance.totalheadShotsRequired.text =  string.Empty + headShots;
 	}
 
 }
