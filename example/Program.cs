@@ -28,7 +28,7 @@ public static class Host
 		switch (w[0])
 		{
 			case "wait":
-				Frames(Seconds(w[1]), () => { });
+				Frames(Seconds(w[1]), null);
 				break;
 			case "hold":
 				Frames(Seconds(w[w.Length - 1]), () => Call(w[1], w.Length > 3 ? w[2] : null));
@@ -44,8 +44,7 @@ public static class Host
 				Print(w[1]);
 				break;
 			default:
-				Call(w[0], w.Length > 1 ? w[1] : null);
-				Engine.Frame();
+				Engine.Frame(() => Call(w[0], w.Length > 1 ? w[1] : null));
 				break;
 		}
 	}
@@ -54,11 +53,7 @@ public static class Host
 
 	static void Frames(float seconds, Action each)
 	{
-		for (int i = 0; i < Math.Round(seconds * 30) && !Engine.quit; i++)
-		{
-			each();
-			Engine.Frame();
-		}
+		for (int i = 0; i < Math.Round(seconds * 30) && !Engine.quit; i++) Engine.Frame(each);
 	}
 
 	// The first live component whose type has that name.
@@ -92,7 +87,7 @@ public static class Host
 		if (!c) return;
 		Type t = c.GetType();
 		object value = t.GetField(parts[1]) != null ? t.GetField(parts[1]).GetValue(c) : t.GetProperty(parts[1])?.GetValue(c);
-		GameObject g = value as GameObject;
+		GameObject g = value as GameObject ?? (value as Component)?.gameObject;
 		Console.WriteLine(target + " = " + (g ? g.name + (g.activeInHierarchy ? " (shown)" : " (hidden)") : value));
 	}
 

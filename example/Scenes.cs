@@ -96,6 +96,7 @@ public static class Scenes
 		gui.actionCam = Obj("actionCam", null, "actioncam");
 		Fill(gui);
 		gui.loadingBar.fillAmount = 0;
+		gui.headShot.SetActive(false);
 		return gui;
 	}
 

@@ -201,12 +201,14 @@ namespace UnityEngine
 
 		public static void Press(KeyCode key) { keys.Add(key); }
 
-		public static void Frame()
+		// Input (the host's clicks and keys) comes after Start and before Update, as in Unity.
+		public static void Frame(Action input = null)
 		{
 			Time.deltaTime = Time.timeScale / 30f;
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 			StartAll();
+			if (input != null) input();
 			foreach (Component c in Live()) if (c.started && Alive(c)) Send(c, "Update");
 			foreach (Coroutine co in coroutines.ToArray()) co.Step();
 			foreach (var t in timers.Where(t => t.due <= Time.time).ToList())
@@ -250,7 +252,7 @@ namespace UnityEngine
 			StartAll();
 		}
 
-		// Start comes before a behaviour's first Update, and before the input of the frame after a load.
+		// Start comes before a behaviour's first Update; a loaded scene starts before the next input.
 		static void StartAll()
 		{
 			foreach (Component c in Live()) if (!c.started) { c.started = true; Send(c, "Start"); }
