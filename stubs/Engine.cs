@@ -138,9 +138,9 @@ namespace UnityEngine
 
 	public sealed class WaitForSeconds : YieldInstruction
 	{
-		float until;
-		public WaitForSeconds(float seconds) { until = Time.time + seconds; }
-		internal override bool keepWaiting { get { return Time.time < until; } }
+		double until;
+		public WaitForSeconds(float seconds) { until = Engine.clock + seconds; }
+		internal override bool keepWaiting { get { return !Engine.Reached(until); } }
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -182,7 +182,8 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		internal static int sceneIndex;
-		static List<(float due, Object owner, Action act)> timers = new List<(float, Object, Action)>();
+		internal static double clock;
+		static List<(double due, Object owner, Action act)> timers = new List<(double, Object, Action)>();
 		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static int pending = -1;
 		static AsyncOperation pendingOperation;
@@ -191,6 +192,8 @@ namespace UnityEngine
 		public static void Start(string scene)
 		{
 			Time.timeScale = 1f;
+			Time.time = 0f;
+			clock = 0;
 			quit = false;
 			pending = -1;
 			Request(scene);
@@ -205,13 +208,14 @@ namespace UnityEngine
 		public static void Frame(Action input = null)
 		{
 			Time.deltaTime = Time.timeScale / 30f;
-			Time.time += Time.deltaTime;
+			clock += Time.timeScale / 30.0;
+			Time.time = (float)clock;
 			Time.frameCount++;
 			StartAll();
 			if (input != null) input();
 			foreach (Component c in Live()) if (c.started && Alive(c)) Send(c, "Update");
 			foreach (Coroutine co in coroutines.ToArray()) co.Step();
-			foreach (var t in timers.Where(t => t.due <= Time.time).ToList())
+			foreach (var t in timers.Where(t => Reached(t.due)).ToList())
 			{
 				timers.Remove(t);
 				if (t.owner == null || t.owner) t.act();
@@ -278,7 +282,10 @@ namespace UnityEngine
 			return c && c.awoken && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
 		}
 
-		internal static void After(float delay, Object owner, Action act) { timers.Add((Time.time + delay, owner, act)); }
+		// Scaled time, kept exact so that a wait of whole frames ends on its frame.
+		internal static bool Reached(double time) { return clock + 1e-6 >= time; }
+
+		internal static void After(float delay, Object owner, Action act) { timers.Add((clock + delay, owner, act)); }
 
 		static void Mark(GameObject o)
 		{
