@@ -101,8 +101,9 @@ public class LevelTests : Play
 		DeerAnimator near = Birds()[0];
 		Transform target = near.target;
 		Assert.True(near.transform.position.z > 20f && near.transform.forward == Vector3.forward);
-		Do("wait 8");
-		Assert.NotEqual(new Vector3(0, 0, 60), target.position);
+		for (int i = 0; i < 300 && target.position == new Vector3(0, 0, 60); i++) Engine.Frame();
+		Assert.Equal(20f, target.position.y);
+		Assert.Contains(Birds(), b => b.initialposition == target.position);
 		Start("Level1", "GuiManager.OnBegin", "wait 0.6");
 		near = Birds()[0];
 		near.Death();
