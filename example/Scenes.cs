@@ -97,6 +97,8 @@ public static class Scenes
 		Fill(gui);
 		gui.loadingBar.fillAmount = 0;
 		gui.headShot.SetActive(false);
+		// The saved gun, gun 0 at the start, is owned.
+		gui.buyButton.gameObject.SetActive(false);
 		return gui;
 	}
 
@@ -104,8 +106,6 @@ public static class Scenes
 	{
 		Camera cam = MainCamera(null);
 		GuiManager gui = Common(Guns(Obj("GunDisplay")), null);
-		// Gun 0, the saved gun at the start, is owned.
-		gui.buyButton.gameObject.SetActive(false);
 		Add<LevelManager>("LevelManager");
 		GunSelection shop = Add<GunSelection>("GunSelection");
 		shop.MainCam = cam.gameObject;
