@@ -79,7 +79,7 @@ public static class Scenes
 	}
 
 	// What the menu and the levels share.
-	static GuiManager Common(GunHanddle guns, FPSController motor)
+	static void Common(GunHanddle guns, FPSController motor)
 	{
 		Add<EventSystem>("EventSystem");
 		SoundManager sound = Fill(Add<SoundManager>("SoundManager"));
@@ -99,13 +99,12 @@ public static class Scenes
 		gui.headShot.SetActive(false);
 		// The saved gun, gun 0 at the start, is owned.
 		gui.buyButton.gameObject.SetActive(false);
-		return gui;
 	}
 
 	static void MainMenu()
 	{
 		Camera cam = MainCamera(null);
-		GuiManager gui = Common(Guns(Obj("GunDisplay")), null);
+		Common(Guns(Obj("GunDisplay")), null);
 		Add<LevelManager>("LevelManager");
 		GunSelection shop = Add<GunSelection>("GunSelection");
 		shop.MainCam = cam.gameObject;
