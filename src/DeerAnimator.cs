@@ -39,18 +39,16 @@ public class DeerAnimator : MonoBehaviour {
 			transform.position = Vector3.MoveTowards(transform.position, target.transform.position, step);
 			transform.LookAt(target);
 			
-			// On arrival the shared target is moved, so the bird keeps flying: away from the start
-			// it goes to a point shifted 20 up and 20 sideways, otherwise back to the stored
-			// target position.
+			// On arrival the shared target is moved, so the bird keeps flying: to its start point
+			// shifted 20 up and 20 sideways, or, once there, back to the stored target position.
 			if(Vector3.Distance(transform.position, target.transform.position) < 2f)
 			{
-				if (target.transform.position != initialposition)
+				Vector3 returnPosition = initialposition;
+				returnPosition.x=returnPosition.x+20;
+				returnPosition.y=returnPosition.y+20;
+				if (target.transform.position != returnPosition)
 				{
-				// initialposition is changed in place, so each return trip shifts the waypoint a
-				// further 20 on x and y, and ResetDeer later uses this shifted point.
-				initialposition.x=initialposition.x+20;
-				initialposition.y=initialposition.y+20;
-				target.transform.position = initialposition;
+				target.transform.position = returnPosition;
 				}
 				else target.transform.position = targetPosition;
 				if( SceneManager.GetActiveScene().buildIndex > 9 && SceneManager.GetActiveScene().buildIndex < 13)

@@ -58,6 +58,6 @@ public class NavigationScript : MonoBehaviour {
 	
 	public void LookAtPlayer()
 	{
-		this.gameObject.transform.LookAt(target.transform, target.transform.position);
+		this.gameObject.transform.LookAt(target.transform, Vector3.up);
 	}
 }

@@ -103,7 +103,10 @@ public class LevelTests : Play
 		Assert.True(near.transform.position.z > 20f && near.transform.forward == Vector3.forward);
 		for (int i = 0; i < 300 && target.position == new Vector3(0, 0, 60); i++) Engine.Frame();
 		Assert.Equal(20f, target.position.y);
-		Assert.Contains(Birds(), b => b.initialposition == target.position);
+		Assert.Contains(Birds(), b => b.initialposition + new Vector3(20, 20, 0) == target.position);
+		Do("wait 60");
+		Assert.All(Birds(), b => Assert.Equal(0f, b.initialposition.y));
+		Assert.True(target.position.y <= 20f);
 		Start("Level1", "GuiManager.OnBegin", "wait 0.6");
 		near = Birds()[0];
 		near.Death();

@@ -76,6 +76,7 @@ namespace Velnotia.CrossPromo
 			}
 			else
 			{
+			AdShown = true;
 			string file_url = PlayerPrefs.GetString("Cross_Promo_App_image_URL");
 			cache_image.instance.getCachedWWW(file_url);
 			}

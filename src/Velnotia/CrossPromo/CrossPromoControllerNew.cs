@@ -171,7 +171,8 @@ namespace Velnotia.CrossPromo
                 PlayerPrefs.SetString("Cross_Promo_App_PlayBtnTextColor", "" + descriptor.PlayBtnTextColor);
                 CoroutineWithData cd = new CoroutineWithData(this, downloadImage(descriptor.App.IconUrl));
                 yield return cd.coroutine;
-                show_cross_promo_Add();
+                if ((bool)cd.result)
+                    show_cross_promo_Add();
 
             }
 
