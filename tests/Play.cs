@@ -25,27 +25,29 @@ public abstract class Play
 	// Runs the lines and returns what the game printed meanwhile.
 	protected static string Do(params string[] lines)
 	{
+		return Capture(() => { foreach (string line in lines) Host.Execute(line); });
+	}
+
+	protected static string Start(string scene, params string[] lines)
+	{
+		Capture(() => Engine.Start(scene));
+		return Do(lines);
+	}
+
+	static string Capture(Action act)
+	{
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
 		try
 		{
-			foreach (string line in lines) Host.Execute(line);
+			act();
 		}
 		finally
 		{
 			Console.SetOut(console);
 		}
 		return output.ToString();
-	}
-
-	protected static string Start(string scene, params string[] lines)
-	{
-		TextWriter console = Console.Out;
-		Console.SetOut(TextWriter.Null);
-		Engine.Start(scene);
-		Console.SetOut(console);
-		return Do(lines);
 	}
 
 	protected static T Get<T>() where T : Component
