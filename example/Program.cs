@@ -86,7 +86,8 @@ public static class Host
 		Component c = Find(parts[0]);
 		if (!c) return;
 		Type t = c.GetType();
-		object value = t.GetField(parts[1]) != null ? t.GetField(parts[1]).GetValue(c) : t.GetProperty(parts[1])?.GetValue(c);
+		FieldInfo field = t.GetField(parts[1]);
+		object value = field != null ? field.GetValue(c) : t.GetProperty(parts[1])?.GetValue(c);
 		GameObject g = value as GameObject ?? (value as Component)?.gameObject;
 		Console.WriteLine(target + " = " + (g ? g.name + (g.activeInHierarchy ? " (shown)" : " (hidden)") : value));
 	}
