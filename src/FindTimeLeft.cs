@@ -34,7 +34,7 @@ public class FindTimeLeft : MonoBehaviour {
 		int time = this.time - 1;
 		dateHour = System.DateTime.Now.Hour;
 		dateMinute = System.DateTime.Now.Minute;
-		int hourLeft,minLeft=0;
+		int hourLeft,hours=0;
 		if(dateHour<=time)
 		{
 			hourLeft = (time - dateHour);
@@ -46,13 +46,13 @@ public class FindTimeLeft : MonoBehaviour {
 		Debug.Log ("Hour Left " + (hourLeft * 3600) + " Min Left " + ((60 - dateMinute) * 60));
 		hourLeft = finalTimeInSeconds = (hourLeft * 3600) + ((60 - dateMinute) * 60);
 		
-		float Hours = hourLeft / 60;
-		while (Hours > 60) {
+		float minutes = hourLeft / 60;
+		while (minutes > 60) {
 
-			minLeft++;	
-			Hours -= 60;
+			hours++;	
+			minutes -= 60;
 		}
-		Debug.Log (":: Hours Left " + minLeft + " Min Left "+Hours  + " ::");
+		Debug.Log (":: Hours Left " + hours + " Min Left "+minutes  + " ::");
 		return finalTimeInSeconds;
 	}
 	

@@ -355,10 +355,10 @@ public class GuiManager : MonoBehaviour
         StartCoroutine("LevelLoad", name);
     }
 
-    public void LoadLevel(int name)
+    public void LoadLevel(int levelNo)
     {
 
-        StartCoroutine("LevelLoad", "Level" + name);
+        StartCoroutine("LevelLoad", "Level" + levelNo);
 
     }
 

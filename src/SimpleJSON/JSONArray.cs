@@ -92,18 +92,18 @@ namespace SimpleJSON
         {
             get
             {
-                foreach (JSONNode jSONNode in this.m_List)
+                foreach (JSONNode node in this.m_List)
                 {
-                    yield return jSONNode;
+                    yield return node;
                 }
             }
         }
 
         public IEnumerator GetEnumerator()
         {
-            foreach (JSONNode jSONNode in this.m_List)
+            foreach (JSONNode node in this.m_List)
             {
-                yield return jSONNode;
+                yield return node;
             }
             yield break;
         }
@@ -111,7 +111,7 @@ namespace SimpleJSON
         public override string ToString()
         {
             string text = "[ ";
-            foreach (JSONNode jSONNode in this.m_List)
+            foreach (JSONNode node in this.m_List)
             {
                 // "[ " is two characters long, so a separator goes in only before the second and
                 // later items.
@@ -119,7 +119,7 @@ namespace SimpleJSON
                 {
                     text += ", ";
                 }
-                text += jSONNode.ToString();
+                text += node.ToString();
             }
             return text + " ]";
         }
@@ -127,14 +127,14 @@ namespace SimpleJSON
         public override string ToString(string aPrefix)
         {
             string text = "[ ";
-            foreach (JSONNode jSONNode in this.m_List)
+            foreach (JSONNode node in this.m_List)
             {
                 if (text.Length > 3)
                 {
                     text += ", ";
                 }
                 text = text + "\n" + aPrefix + "   ";
-                text += jSONNode.ToString(aPrefix + "   ");
+                text += node.ToString(aPrefix + "   ");
             }
             return text + "\n" + aPrefix + "]";
         }

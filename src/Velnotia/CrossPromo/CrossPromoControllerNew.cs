@@ -94,9 +94,9 @@ namespace Velnotia.CrossPromo
             }
             if (!AdShown)
             {
-                bool isFileExit = File_Exist(Utils.GetImagePath());
+                bool fileExists = File_Exist(Utils.GetImagePath());
 
-                if (isFileExit)
+                if (fileExists)
                 {
                     if (file_last_write_time(Utils.GetImagePath()) >= 24)
                     {
