@@ -72,7 +72,6 @@ public class DeerAnimator : MonoBehaviour {
 	{
 		if (!isDead)
 		{
-			int  rnd=Random.Range(1,3);
 			if (pigon)
 			{
 				deerAnim.CrossFade("fly");

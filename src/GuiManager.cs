@@ -108,9 +108,7 @@ public class GuiManager : MonoBehaviour
 
         adCounter = 0;
 
-        string str = System.DateTime.Now.ToString();
-
-        Debug.Log("Time " + str);
+        Debug.Log("Time " + System.DateTime.Now);
 
 		RunFalse ();
 

@@ -254,9 +254,7 @@ namespace Velnotia.CrossPromo
         {
             DateTime fileLastWriteTimeUtc = System.IO.File.GetLastWriteTimeUtc(path);
             DateTime now = DateTime.UtcNow;
-            double time = (now.Subtract(fileLastWriteTimeUtc)).TotalHours;
-
-            return time;
+            return now.Subtract(fileLastWriteTimeUtc).TotalHours;
         }
 
 
@@ -276,7 +274,7 @@ namespace Velnotia.CrossPromo
             PromoWindow.SetActive(false);
             var product_url = PlayerPrefs.GetString("Cross_Promo_App_URL");
             Debug.LogError("id :::::: " + product_url);
-            Application.OpenURL("https://play.google.com/store/apps/details?id=" + product_url + "" + UTM_Tracker);
+            Application.OpenURL("https://play.google.com/store/apps/details?id=" + product_url + UTM_Tracker);
         }
 
         public void OnCloseButtonClick()
