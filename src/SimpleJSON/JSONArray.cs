@@ -105,7 +105,6 @@ namespace SimpleJSON
             {
                 yield return node;
             }
-            yield break;
         }
 
         public override string ToString()

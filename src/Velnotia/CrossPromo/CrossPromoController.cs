@@ -168,10 +168,10 @@ namespace Velnotia.CrossPromo
       descriptor.IsEnabled = node[ KEY_ENABLED ].AsBool;
       var keyApp = KEY_APP_PREFIX + descriptorPlatformKey;
       descriptor.App = parseItem(node[keyApp]);
-      descriptor.FrameColor = Velnotia.CrossPromo.Utils.HexStrToColor(node[KEY_FRAME_COLOR]);
-      descriptor.NewTextColor = Velnotia.CrossPromo.Utils.HexStrToColor(node[KEY_NEW_TEXT_COLOR]);
-      descriptor.PlayBtnColor = Velnotia.CrossPromo.Utils.HexStrToColor(node[KEY_PLAY_BTN_COLOR]);
-      descriptor.PlayBtnTextColor = Velnotia.CrossPromo.Utils.HexStrToColor(node[KEY_TEXT_BTN_COLOR]);
+      descriptor.FrameColor = Utils.HexStrToColor(node[KEY_FRAME_COLOR]);
+      descriptor.NewTextColor = Utils.HexStrToColor(node[KEY_NEW_TEXT_COLOR]);
+      descriptor.PlayBtnColor = Utils.HexStrToColor(node[KEY_PLAY_BTN_COLOR]);
+      descriptor.PlayBtnTextColor = Utils.HexStrToColor(node[KEY_TEXT_BTN_COLOR]);
 
       return descriptor;
     }
@@ -198,14 +198,12 @@ namespace Velnotia.CrossPromo
       yield return www;
       if ( www.error != null )
       {
-              yield
-          return false;
+        yield return false;
       }
       else
       {
         File.WriteAllBytes( Utils.GetImagePath(), www.bytes );
-        yield
-        return true;
+        yield return true;
       }
     }
     #endregion
@@ -244,8 +242,7 @@ namespace Velnotia.CrossPromo
         while ( target.MoveNext() )
         {
           result = target.Current;
-          yield
-          return result;
+          yield return result;
         }
       }
     }

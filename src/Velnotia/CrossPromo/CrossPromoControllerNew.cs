@@ -227,10 +227,10 @@ namespace Velnotia.CrossPromo
             descriptor.IsEnabled = node[KEY_ENABLED].AsBool;
             var keyApp = KEY_APP_PREFIX + descriptorPlatformKey;
             descriptor.App = parseItem(node[keyApp]);
-            descriptor.FrameColor = Velnotia.CrossPromo.Utils.HexStrToColor(node[KEY_FRAME_COLOR]);
-            descriptor.NewTextColor = Velnotia.CrossPromo.Utils.HexStrToColor(node[KEY_NEW_TEXT_COLOR]);
-            descriptor.PlayBtnColor = Velnotia.CrossPromo.Utils.HexStrToColor(node[KEY_PLAY_BTN_COLOR]);
-            descriptor.PlayBtnTextColor = Velnotia.CrossPromo.Utils.HexStrToColor(node[KEY_TEXT_BTN_COLOR]);
+            descriptor.FrameColor = Utils.HexStrToColor(node[KEY_FRAME_COLOR]);
+            descriptor.NewTextColor = Utils.HexStrToColor(node[KEY_NEW_TEXT_COLOR]);
+            descriptor.PlayBtnColor = Utils.HexStrToColor(node[KEY_PLAY_BTN_COLOR]);
+            descriptor.PlayBtnTextColor = Utils.HexStrToColor(node[KEY_TEXT_BTN_COLOR]);
 
             return descriptor;
         }
@@ -247,12 +247,12 @@ namespace Velnotia.CrossPromo
 
         private bool File_Exist(string path)
         {
-            return System.IO.File.Exists(path);
+            return File.Exists(path);
         }
 
         private double file_last_write_time(string path)
         {
-            DateTime fileLastWriteTimeUtc = System.IO.File.GetLastWriteTimeUtc(path);
+            DateTime fileLastWriteTimeUtc = File.GetLastWriteTimeUtc(path);
             DateTime now = DateTime.UtcNow;
             return now.Subtract(fileLastWriteTimeUtc).TotalHours;
         }
