@@ -47,8 +47,10 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
+			// Only a hidden object that shows can bring behaviours that have not had Awake into play.
+			bool wasActive = active;
 			active = value;
-			if (value) Engine.Wake();
+			if (value && !wasActive) Engine.Wake();
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
